@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using DanielLochner.Assets.SimpleScrollSnap;
 using System;
 using TMPro;
 using Assets.Scripts.Controllers;
@@ -13,7 +12,8 @@ public class LightButtonScript : MonoBehaviour
     {
         RED,
         GREEN,
-        YELLOW
+        YELLOW,
+        ORANGE
     }
 
     public int Counter;

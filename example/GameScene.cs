@@ -78,7 +78,7 @@ public class GameScene
         ui.BackToMenuBtn = Btn(Group(Obj("BackToMenu", navigate), false), "Menu");
         Btn(Group(Obj("StopIntroduction", navigate), false), "Pomiń");
 
-        ui.WordsContentGO = Obj("Words", Group(Obj("PronunciationPanel", canvas), false));
+        ui.WordsContentGO = Obj("Content", Group(Obj("PronunciationPanel", canvas), false));
 
         var settingsPanel = Group(Obj("GameSettings", canvas), false);
         settingsPanel.AddComponent<Animator>();

@@ -112,6 +112,9 @@ public class Host
 
     void Show()
     {
+        var exercises = GameObject.Find("Exercises/Buttons").transform;
+        output.WriteLine("exercises in the menu: " + string.Join(", ", Enumerable.Range(0, exercises.childCount)
+            .Select(i => exercises.GetChild(i).GetComponentInChildren<Text>().text)));
         output.WriteLine("-- screen --");
         foreach (var go in Engine.SceneObjects().Where(Visible))
         {

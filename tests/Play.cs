@@ -45,8 +45,9 @@ class Play
 
     public static string Tap(GameObject go) => Invariant($"tap {go.transform.position.x} {go.transform.position.y}");
 
-    public static string Drag(GameObject from, GameObject to) => Invariant(
-        $"drag {from.transform.position.x} {from.transform.position.y} {to.transform.position.x} {to.transform.position.y}");
+    public static string Drag(GameObject from, GameObject to) => Drag(from, to.transform.position.x, to.transform.position.y);
+
+    public static string Drag(GameObject from, float x, float y) => Invariant($"drag {from.transform.position.x} {from.transform.position.y} {x} {y}");
 
     public static string CardName => Find("ObjectsView/Name").GetComponent<TMPro.TextMeshProUGUI>().text;
 }

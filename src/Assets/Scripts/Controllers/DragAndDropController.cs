@@ -105,20 +105,25 @@ namespace Assets.Scripts.Controllers
                         Debug.Log("Container hitted: " + container.name);
                         if (destroyObjectOnHit)
                         {
-                            // Destroy takes effect at the end of the frame, so Clicked is still
+                            // Destroy takes effect at the end of the frame, so obj is still
                             // usable inside AfterRelease.
-                            Destroy(Clicked);
+                            Destroy(obj);
                         }
 
-                        AfterRelease(Clicked, container);
-                        isDestroyed = true;
-                        Clicked = null;
+                        // The released object: with two fingers down, Clicked is the other one.
+                        AfterRelease(obj, container);
+                        isDestroyed = obj == Clicked;
                     }
 
                 }
             }
 
-            CurrentState = State.Released;
+            // Another finger may still hold the object pressed last; its own release ends the drag.
+            if (obj == Clicked)
+            {
+                Clicked = null;
+                CurrentState = State.Released;
+            }
         }
     }
 }

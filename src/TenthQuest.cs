@@ -82,7 +82,7 @@ public class TenthQuest : MonoBehaviour
         if (obj.name == "Skeleton")
         {
             skeletonCount++;
-            Debug.Log("Topdole count: " + skeletonCount);
+            Debug.Log("Skeleton count: " + skeletonCount);
             CheckCounters(skeletonCount, obj);
         }
         if (obj.name == "Spider")

@@ -132,7 +132,7 @@ public class Host
         foreach (var go in Engine.SceneObjects().Where(g => Path(g).StartsWith("Scene/")))
         {
             var sprite = go.GetComponent<SpriteRenderer>()?.sprite ?? go.GetComponent<SpriteScript>()?.Sprite;
-            var label = go.GetComponentInChildren<TextMeshPro>()?.text;
+            var label = go.GetComponent<TextMeshPro>()?.text;
             output.WriteLine(Path(go).Substring(6) + " " + go.transform.position + (sprite != null ? " " + sprite.name : "") + (label != null ? " " + Quote(label) : ""));
         }
         foreach (var audio in UnityEngine.Object.FindObjectsOfType<AudioSource>().Where(a => a.isPlaying))

@@ -101,5 +101,25 @@ public class DragExerciseTests
         Assert.Contains("Apple count: 1", log);
         Assert.Contains("Pear count: 1", log);
         Assert.Equal((Box("Apple").transform.position, Box("Pear").transform.position), (apple.transform.position, pear.transform.position));
+
+        // The finger that pressed last lifts first; the other still drops its item.
+        apple = Items("Apple")[1];
+        pear = Items("Pear")[1];
+        Touch(Finger(0, TouchPhase.Began, apple));
+        Touch(Finger(0, TouchPhase.Moved, apple), Finger(1, TouchPhase.Began, pear));
+        Touch(Finger(0, TouchPhase.Moved, apple), Finger(1, TouchPhase.Ended, Box("Pear")));
+        Touch(Finger(0, TouchPhase.Moved, Box("Apple")));
+        Touch(Finger(0, TouchPhase.Ended, Box("Apple")));
+        Touch();
+        Assert.Contains("Pear count: 2", play.Out.ToString());
+        Assert.Contains("Apple count: 2", play.Out.ToString());
+    }
+
+    static Touch Finger(int id, TouchPhase phase, GameObject at) => new Touch { fingerId = id, phase = phase, position = at.transform.position };
+
+    static void Touch(params Touch[] touches)
+    {
+        Input.SetTouches(touches);
+        Engine.Frame();
     }
 }

@@ -15,6 +15,8 @@ namespace Assets.Scripts.Controllers
         public System.Action<GameObject, GameObject> AfterRelease;
 
         private GameObject Clicked;
+        // Objects pressed and not yet released, one for each finger down.
+        private int held;
         public bool destroyObjectOnHit = false;
         [Inject]
         private InputManager _inputManger;
@@ -50,6 +52,7 @@ namespace Assets.Scripts.Controllers
             {
                 return;
             }
+            held++;
             Clicked = obj;
             CurrentState = State.Clicked;
             Debug.Log("Pressed: " + vector);
@@ -77,6 +80,7 @@ namespace Assets.Scripts.Controllers
 
         void OnRelease(Vector2 vector, GameObject obj)
         {
+            held--;
             if (CurrentState == State.Hold || CurrentState == State.Clicked)
             {
                 Debug.Log("Release: " + obj);
@@ -110,16 +114,16 @@ namespace Assets.Scripts.Controllers
                             Destroy(obj);
                         }
 
-                        // The released object: with two fingers down, Clicked is the other one.
+                        // The released object: with two fingers down, Clicked may be the other one.
                         AfterRelease(obj, container);
-                        isDestroyed = obj == Clicked;
+                        isDestroyed = held == 0;
                     }
 
                 }
             }
 
-            // Another finger may still hold the object pressed last; its own release ends the drag.
-            if (obj == Clicked)
+            // Another finger may still hold an object; the last release ends the drag.
+            if (held == 0)
             {
                 Clicked = null;
                 CurrentState = State.Released;

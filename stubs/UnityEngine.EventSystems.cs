@@ -6,6 +6,7 @@ namespace UnityEngine.EventSystems
     {
         public static EventSystem current => FindObjectOfType<EventSystem>();
 
-        public bool IsPointerOverGameObject() => false;
+        // Without an id, the mouse pointer's.
+        public bool IsPointerOverGameObject(int pointerId = -1) => false;
     }
 }

@@ -92,7 +92,7 @@ namespace Assets.Scripts.Managers
 
                         // Releasing over a UI element skips the release event and leaves the
                         // finger's entry in the dictionaries until that fingerId begins again.
-                        if (clickedObj != null && !EventSystem.current.IsPointerOverGameObject())
+                        if (clickedObj != null && !EventSystem.current.IsPointerOverGameObject(touch.fingerId))
                         {
                             OnReleaseLeft(touch.position, ClickedObjs[touch.fingerId]);
 
@@ -107,14 +107,14 @@ namespace Assets.Scripts.Managers
 
                         ClickedObjs.TryGetValue(touch.fingerId, out clickedObj);
 
-                        if (clickedObj != null && !EventSystem.current.IsPointerOverGameObject())
+                        if (clickedObj != null && !EventSystem.current.IsPointerOverGameObject(touch.fingerId))
                         {
                             OnHoldLeft(touch.position, ClickedObjs[touch.fingerId]);
                         }
                     }
                     // The zero-length raycast only picks the collider under the point; it needs
                     // Collider2D objects and a main camera.
-                    if (touch.phase == TouchPhase.Began && !EventSystem.current.IsPointerOverGameObject())
+                    if (touch.phase == TouchPhase.Began && !EventSystem.current.IsPointerOverGameObject(touch.fingerId))
                     {
                         var hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(touch.position), Vector2.zero);
 

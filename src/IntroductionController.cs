@@ -72,10 +72,11 @@ public class IntroductionController : MonoBehaviour
     }
     /// <summary>
     /// Counter moves from -1 to 0 for the first slide. isFirst hides the container so stale content
-    /// isn't seen sliding out.
+    /// isn't seen sliding out. Started keeps the arrows off during the wait before it.
     /// </summary>
     public IEnumerator StartIntroduction()
     {
+        Started = true;
         IntroductionCG.Show();
         StopIntroductionCG.Show();
         ActionUIPanelCG.InteractableAndBlockRaycasts();

@@ -127,7 +127,7 @@ namespace Assets.Scripts.Managers
         {
 
             // The alpha moves by twice deltaTime each frame, so a full fade takes about half a
-            // second; the last step may stop short of exactly 0 or 1.
+            // second; it ends at exactly 0 or 1.
             if (fadeAway)
             {
                 for (float i = 1; i >= 0; i -= Time.deltaTime * 2)
@@ -135,6 +135,7 @@ namespace Assets.Scripts.Managers
                     FadeInOutImg.color = new Color(0, 0, 0, i);
                     yield return null;
                 }
+                FadeInOutImg.color = new Color(0, 0, 0, 0);
             }
             else
             {
@@ -143,6 +144,7 @@ namespace Assets.Scripts.Managers
                     FadeInOutImg.color = new Color(0, 0, 0, i);
                     yield return null;
                 }
+                FadeInOutImg.color = new Color(0, 0, 0, 1);
             }
         }
     }

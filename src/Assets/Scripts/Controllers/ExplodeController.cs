@@ -24,9 +24,9 @@ namespace Assets.Scripts.Controllers
             OnClickObject = (x) => { };
         }
 
-        private void OnPressLeft(Vector2 arg1, GameObject arg2)
+        private void OnPressLeft(Vector2 vector, GameObject obj)
         {
-            OnClickObject(arg2);
+            OnClickObject(obj);
         }
     }
 }

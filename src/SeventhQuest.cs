@@ -148,11 +148,10 @@ public class SeventhQuest : MonoBehaviour {
 
         // Destroy is deferred to the end of the frame, so obj stays readable for the particle
         // position and the details lookup that follow.
-        var objName = obj;
         Destroy(obj);
         leafCountOnScene--;
         StartCoroutine(ShowParticle(obj));
-        CheckCounters(objName);        
+        CheckCounters(obj);        
         // isObjectCreated stops a second spawn when CheckCounters has already spawned a
         // replacement on this click.
         if (!isObjectCreated)

@@ -182,8 +182,6 @@ public class ThirdQuest : MonoBehaviour
             Debug.Log("Orange count: " + orangeCount);
         }
 
-        var temp = obj;
-
         // Unity delays destruction until the end of the frame, so ShowParticle and CheckCounters
         // can still read obj's transform and components below.
         Destroy(obj);
@@ -191,7 +189,7 @@ public class ThirdQuest : MonoBehaviour
 
 
         StartCoroutine(ShowParticle(obj));
-        CheckCounters(temp);
+        CheckCounters(obj);
         if (!isObjectCreated)
         {
             CreateObject();

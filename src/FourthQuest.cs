@@ -194,9 +194,8 @@ public class FourthQuest : MonoBehaviour {
                     fixSprite.sprite = backFix;
                     Fix.transform.DOMove(new Vector3(1, -0.2f, 1), fixWalkTime);
                     yield return new WaitForSeconds(fixWalkTime);
-                    SpriteRenderer fixSpriteFront = Fix.GetComponent<SpriteRenderer>();
-                    fixSpriteFront.sortingOrder = 0;
-                    fixSpriteFront.sprite = frontFix;                
+                    fixSprite.sortingOrder = 0;
+                    fixSprite.sprite = frontFix;                
                 }                
             }
             isGreenShowed = false;

@@ -87,7 +87,6 @@ namespace Assets.Scripts.Controllers
 
                 var mousePoint = Camera.main.ScreenToWorldPoint(vector);
                 var mousePos = new Vector2(mousePoint.x, mousePoint.y);
-                RaycastHit2D hit = Physics2D.Raycast(mousePos, Vector2.zero);
                 RaycastHit2D[] hits = Physics2D.RaycastAll(mousePos, Vector2.zero);
                 Debug.Log("Hits: " + hits.Length);
                 GameObject container = null;
